@@ -8,6 +8,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using System.Drawing;
 using System.Diagnostics;
 using Microsoft.Win32;
 using Microsoft.Win32.SafeHandles;
@@ -287,6 +288,53 @@ namespace Sd560v2Config
             DJCommandtextbox.Enabled = DJCommandCheckBox.Checked;
         }
 
+        /**************************************************************************
+        FUNCTION NAME : DJDCSaveIPAddress
+        DESCRIPTION   : Keeps a valid IP address typed on the dbgjtag or dtcconf tab
+        INPUT PARAMETERS : NONE
+        RETURN VALUE     : NONE
+        **************************************************************************/
+        private void DJDCSaveIPAddress()
+        {
+            foreach (string address in new string[] { DJAddressCombobox.Text, DCAddressComboBox.Text })
+            {
+                if (IsValidIP(address) && !SaveIPAddress.Contains(address))
+                {
+                    SaveIPAddress.Add(address);
+                }
+            }
+        }
+
+        /**************************************************************************
+        FUNCTION NAME : AddAdapterAdresses
+        DESCRIPTION   : Fills the address list for the adapter chosen
+        INPUT PARAMETERS : adapter, address
+        PROCESS
+            [1] sd560v2u lists the USB port numbers
+            [2] sd560v2e lists the IP addresses saved so far
+        RETURN VALUE     : NONE
+        **************************************************************************/
+        private void AddAdapterAdresses(ComboBox adapter, ComboBox address)
+        {
+            address.Items.Clear();
+            address.Text = "";
+            if (adapter.Text == "sd560v2u")
+            {
+                for (int port = 0; port < MAX_PC_PORTS; port++)
+                {
+                    address.Items.Add(port.ToString());
+                }
+            }
+            else if (adapter.Text == "sd560v2e")
+            {
+                address.Items.AddRange(SaveIPAddress.ToArray());
+            }
+            if (address.Items.Count > 0)
+            {
+                address.SelectedIndex = 0;
+            }
+        }
+
         private void DJAdapterComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (DJAdapterComboBox.Text == "sd560v2e")
@@ -386,6 +434,11 @@ namespace Sd560v2Config
             wrkdtcconf.ReportProgress(0, new String[] { output });
         }
 
+        private void DCGetOutput(string output)
+        {
+            DCFirmwareString += output;
+        }
+
         private string DCGetInput()
         {
             while (true)
@@ -482,6 +535,9 @@ namespace Sd560v2Config
         private const string ServerAppName = "\\sd560v2u_server.exe";
         private const int ERROR_SEM_TIMEOUT = 121;
         private uint STAT_PASS = 0x00;
+        private uint STAT_FAIL = 0x01;
+        private uint STAT_SERVER_NOT_RUNNING = 0x02;
+        private string DtcIoPipeName = "";
         private Microsoft.Win32.SafeHandles.SafeFileHandle ghPipe;
         private System.IO.FileStream ghDataPipe;
 
@@ -490,6 +546,12 @@ namespace Sd560v2Config
         const Int32 CMD_SD_KILL_SERVER = 15;
         const Int32 MAX_SRL_NO_LENGTH = 32;
         const Int32 MSG_BODY_SIZE = 4023;
+        const Int32 MAX_TI_BUFFER_SIZE = 4096;
+
+        const UInt32 GENERIC_READ = 0x80000000;
+        const UInt32 GENERIC_WRITE = 0x40000000;
+        const UInt32 OPEN_EXISTING = 3;
+        const UInt32 FILE_FLAG_OVERLAPPED = 0x40000000;
 
         const Int32 SYSCMD_REBOUND = 2;
         const Int32 SYSCMD_GET_STATS = 14;                   // get XDS560 stats
@@ -572,6 +634,12 @@ namespace Sd560v2Config
         private string ArpCacheTableName;
         #endregion UserVariables
         #region UserDefinedFunctions
+        private bool IsValidIP(string strIPAddressField)
+        {
+            string pattern = "^(\\d{1,2}|1\\d\\d|2[0-4]\\d|25[0-5])(\\.(\\d{1,2}|1\\d\\d|2[0-4]\\d|25[0-5])){3}$";
+            return Regex.IsMatch(strIPAddressField, pattern);
+        }
+
         private bool IsSubnetValid(string strIPAddressField)
         {
             string pattern = "^\\b(255).(\\d{1,2}|1\\d\\d|2[0-4]\\d|25[0-5])\\.(\\d{1,2}|1\\d\\d|2[0-4]\\d|25[0-5])\\.(\\d{1,2}|1\\d\\d|2[0-4]\\d|25[0-5]?)\\b";
@@ -587,6 +655,11 @@ namespace Sd560v2Config
                 bytes[i] = Convert.ToByte(parts[i]);
             }
             return bytes;
+        }
+
+        private string convertiptohex(string ip)
+        {
+            return BitConverter.ToString(convertiptobyte(ip)).Replace("-", "").ToLower();
         }
 
         private bool IsIpInRange(string netmask, string gateway, string ipadd)
@@ -622,6 +695,46 @@ namespace Sd560v2Config
         private string FormCurrentDirectory;
         private StatePersistence persist;
         private ArrayList SaveIPAddress;
+        private const int EthfastTabIndex = 2;
+        private const int EthTabIndex = 3;
+        private const int DtcConfTabIndex = 4;
+
+        public Sd560v2Config()
+        {
+            InitializeComponent();
+            FormCurrentDirectory = Directory.GetCurrentDirectory();
+            SaveIPAddress = new ArrayList();
+            persist = new StatePersistence(this);
+            DJAdapterComboBox.SelectedIndex = 0;
+            DCAdapterCombobox.SelectedIndex = 0;
+            AddAdapterAdresses(DJAdapterComboBox, DJAddressCombobox);
+            AddAdapterAdresses(DCAdapterCombobox, DCAddressComboBox);
+        }
+
+        private void TestPutMsg(RichTextBox OutputBox, string Message)
+        {
+            OutputBox.SelectionStart = OutputBox.TextLength;
+            OutputBox.AppendText(Message);
+            OutputBox.ScrollToCaret();
+        }
+
+        private void TestPutErrMsg(RichTextBox OutputBox, string Message)
+        {
+            OutputBox.SelectionStart = OutputBox.TextLength;
+            OutputBox.SelectionColor = Color.Red;
+            TestPutMsg(OutputBox, Message);
+            OutputBox.SelectionColor = OutputBox.ForeColor;
+        }
+
+        private void DisableTabPageByIndex(TabControl Tabs, int Index)
+        {
+            Tabs.TabPages[Index].Enabled = false;
+        }
+
+        private void EnalbleTabPageByIndex(TabControl Tabs, int Index)
+        {
+            Tabs.TabPages[Index].Enabled = true;
+        }
 
         #region DesignerVariables
         private IContainer components;

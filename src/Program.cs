@@ -1,0 +1,19 @@
+using System;
+using System.Windows.Forms;
+
+namespace Sd560v2Config
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Sd560v2Config());
+        }
+    }
+}

@@ -824,6 +824,16 @@ namespace Sd560v2Config
             this.DJFrequencyTest.CheckedChanged += new System.EventHandler(this.DJFrequencyTest_CheckedChanged);
             this.DJCommandCheckBox.CheckedChanged += new System.EventHandler(this.DJCommandCheckBox_CheckedChanged);
             this.DJAdapterComboBox.SelectedIndexChanged += new System.EventHandler(this.DJAdapterComboBox_SelectedIndexChanged);
+            this.DCCommandCombobox.SelectedIndexChanged += new System.EventHandler(this.DCCommandCombobox_SelectedIndexChanged);
+            this.DCAdapterCombobox.SelectedIndexChanged += new System.EventHandler(this.DCAdapterCombobox_SelectedIndexChanged);
+            this.DCArgumentsBrowse.Click += new System.EventHandler(this.DCArgumentsBrowse_Click);
+            this.DCClrOptButton.Click += new System.EventHandler(this.DCClrOptButton_Click);
+            this.DCStartButton.Click += new System.EventHandler(this.DCStartButton_Click);
+            this.DCStopButton.Click += new System.EventHandler(this.DCStopButton_Click);
+            this.wrkdtcconf.DoWork += new DoWorkEventHandler(this.wrkdtcconf_DoWork);
+            this.wrkdtcconf.ProgressChanged += new ProgressChangedEventHandler(this.wrkdtcconf_ProgressChanged);
+            this.wrkdtcconf.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.wrkdtcconf_RunWorkerCompleted);
+            this.FormClosed += new FormClosedEventHandler(this.Sd560v2Config_FormClosed);
             this.dtcconf.Enter += new System.EventHandler(this.dtcconf_Enter);
             this.USBTestLB.CheckedChanged += new System.EventHandler(this.USBTestLB_CheckedChanged);
             this.USBStatusClrOutput.Click += new System.EventHandler(this.USBStatusClrOutput_Click);

@@ -455,6 +455,190 @@ namespace Sd560v2Config
             DCInput = "";
             return input;
         }
+
+        private void DCCommandCombobox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            DCArgumentsBrowse.Enabled = DCCommandCombobox.Text == "update";
+        }
+
+        private void DCArgumentsBrowse_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Title = "Select the firmware file";
+            dialog.Multiselect = false;
+            dialog.Filter = "All files (*.*)|*.*";
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                DCArgumentsTextBox.Text = dialog.FileName;
+            }
+        }
+
+        private void DCAdapterCombobox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (DCAdapterCombobox.Text == "sd560v2e")
+            {
+                DJDCSaveIPAddress();
+            }
+            AddAdapterAdresses(DCAdapterCombobox, DCAddressComboBox);
+        }
+
+        private void DCClrOptButton_Click(object sender, EventArgs e)
+        {
+            DCOutputEditBox.Text = "";
+            DCOutputEditBox.AppendText("Contoso Configuration Utility\n\n");
+        }
+
+        /**************************************************************************
+        FUNCTION NAME : DCIPValuesValid
+        DESCRIPTION   : Checks the IP values of a set command before it is sent
+        INPUT PARAMETERS : NONE
+        PROCESS
+            [1] ipAddress and ipGateway must be valid IP addresses, ipNetmask a valid netmask.
+            [2] a new ipAddress must lie in the range of the netmask and gateway; those not
+                given in the same command are read from the emulator.
+        RETURN VALUE     : true when every value is valid
+        **************************************************************************/
+        private bool DCIPValuesValid()
+        {
+            string address = null;
+            string netmask = null;
+            string gateway = null;
+            foreach (string argument in DCArguments.Split(' '))
+            {
+                string value = argument.Substring(argument.IndexOf('=') + 1);
+                if (argument.StartsWith("ipAddress="))
+                    address = value;
+                else if (argument.StartsWith("ipNetmask="))
+                    netmask = value;
+                else if (argument.StartsWith("ipGateway="))
+                    gateway = value;
+                else
+                    continue;
+                if (argument.StartsWith("ipNetmask=") ? !IsSubnetValid(value) : !IsValidIP(value))
+                {
+                    TestPutErrMsg(DCOutputEditBox, "ERROR: invalid value " + argument + "\n");
+                    return false;
+                }
+            }
+            if (address == null)
+            {
+                return true;
+            }
+            if (netmask == null || gateway == null)
+            {
+                bool read;
+                DCFirmwareString = "";
+                string[] values = dcgetipmask(netmask == null, gateway == null, out read);
+                if (!read)
+                {
+                    return false;
+                }
+                gateway = gateway ?? values[netmask == null ? 1 : 0];
+                netmask = netmask ?? values[0];
+            }
+            if (!IsIpInRange(netmask, gateway, address))
+            {
+                TestPutErrMsg(DCOutputEditBox, "ERROR: ipAddress " + address + " is not in the range of ipNetmask " + netmask + " and ipGateway " + gateway + "\n");
+                return false;
+            }
+            return true;
+        }
+
+        private void DCStartButton_Click(object sender, EventArgs e)
+        {
+            DCCommand = DCCommandCombobox.Text;
+            DCAdapter = DCAdapterCombobox.Text;
+            DCAddress = DCAddressComboBox.Text;
+            DCArguments = DCArgumentsTextBox.Text.Trim();
+            if (DCAdapter == "sd560v2e")
+            {
+                if (!IsValidIP(DCAddress))
+                {
+                    MessageBox.Show("\t!!!       ERROR      !!!\nPlease enter a valid IP address for ethernet adapter\n", "Sd560v2Config");
+                    return;
+                }
+                DCAddress = "0x" + convertiptohex(DCAddress);
+            }
+            if (sd_dtcconfmain == null)
+            {
+                DCDll = LoadLibrary(Path.Combine(FormCurrentDirectory, "sd_dtc_conf.dll"));
+                IntPtr main = GetProcAddress(DCDll, "SD_DTC_CONF_Main");
+                if (main == IntPtr.Zero)
+                {
+                    TestPutErrMsg(DCOutputEditBox, "ERROR: sd_dtc_conf.dll not found in " + FormCurrentDirectory + "\n");
+                    return;
+                }
+                sd_dtcconfmain = (SD_DTC_CONF_Main)Marshal.GetDelegateForFunctionPointer(main, typeof(SD_DTC_CONF_Main));
+            }
+            if (DCCommand == "set" && !DCIPValuesValid())
+            {
+                return;
+            }
+            freezedtcconfboxes(false);
+            DCTestCount++;
+            DCOutputEditBox.AppendText("\n@BEGIN-" + DCTestCount + "\n");
+            wrkdtcconf.RunWorkerAsync();
+        }
+
+        private void DCStopButton_Click(object sender, EventArgs e)
+        {
+            wrkdtcconf.StopImmediately();
+        }
+
+        private void wrkdtcconf_DoWork(object sender, DoWorkEventArgs e)
+        {
+            string[] arguments = DCArguments.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] argv = new string[4 + arguments.Length];
+            argv[0] = "";
+            argv[1] = DCCommand;
+            argv[2] = DCAdapter;
+            argv[3] = DCAddress;
+            arguments.CopyTo(argv, 4);
+            DCCBOutput = new DCCallBackOutput(DCPrintOutput);
+            DCCBInput = new DCCallBackInput(DCGetInput);
+            Directory.SetCurrentDirectory(FormCurrentDirectory);
+            sd_dtcconfmain(argv.Length, argv, DCCBOutput, DCCBInput);
+        }
+
+        private void wrkdtcconf_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            string output = ((string[])e.UserState)[0];
+            if (output.StartsWith("ERROR:"))
+            {
+                TestPutErrMsg(DCOutputEditBox, output);
+            }
+            else
+            {
+                TestPutMsg(DCOutputEditBox, output);
+            }
+            if (output.IndexOf(DC_RestoreDefault) != -1 || output.IndexOf(DC_UpdateDefault) != -1)
+            {
+                DialogResult answer = MessageBox.Show(output, "Sd560v2Config", MessageBoxButtons.YesNo);
+                DCInput = (answer == DialogResult.Yes) ? "y" : "n";
+            }
+        }
+
+        private void wrkdtcconf_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                TestPutErrMsg(DCOutputEditBox, e.Error.Message + "\n");
+            }
+            DCCBOutput = null;
+            DCCBInput = null;
+            freezedtcconfboxes(true);
+            DCOutputEditBox.AppendText("@END-" + DCTestCount + "\n");
+        }
+
+        private void Sd560v2Config_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (DCDll != IntPtr.Zero)
+            {
+                FreeLibrary(DCDll);
+                DCDll = IntPtr.Zero;
+                sd_dtcconfmain = null;
+            }
+        }
         #endregion UserDefinedPrototypes
         /**************************************************************************
         FUNCTION NAME : dcgetipmask
@@ -707,8 +891,6 @@ namespace Sd560v2Config
             persist = new StatePersistence(this);
             DJAdapterComboBox.SelectedIndex = 0;
             DCAdapterCombobox.SelectedIndex = 0;
-            AddAdapterAdresses(DJAdapterComboBox, DJAddressCombobox);
-            AddAdapterAdresses(DCAdapterCombobox, DCAddressComboBox);
         }
 
         private void TestPutMsg(RichTextBox OutputBox, string Message)

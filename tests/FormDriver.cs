@@ -20,6 +20,10 @@ namespace Sd560v2Config.Tests
 
         static FormDriver()
         {
+            if (Directory.Exists(Folder))
+            {
+                Directory.Delete(Folder, true);
+            }
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Environment.SetEnvironmentVariable("TMPDIR", Folder);
@@ -45,12 +49,40 @@ namespace Sd560v2Config.Tests
             return typeof(Sd560v2Config).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, args);
         }
 
-        /// <summary>Selects the tab and clicks the button on it.</summary>
-        public void Click(int tab, string button)
+        public void Select(int tab)
         {
             Get<TabControl>("Sd560v2USB").SelectedIndex = tab;
             Application.DoEvents();
+        }
+
+        /// <summary>Selects the tab and clicks the button on it.</summary>
+        public void Click(int tab, string button)
+        {
+            Select(tab);
             Get<Button>(button).PerformClick();
+        }
+
+        /// <summary>Answers the next message box that the form shows with the button given.</summary>
+        public void Answer(DialogResult answer)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms)
+                {
+                    foreach (Control control in box.Controls)
+                    {
+                        if (box != Form && control is Button && control.Text.Replace("&", "") == answer.ToString())
+                        {
+                            timer.Dispose();
+                            ((Button)control).PerformClick();
+                            return;
+                        }
+                    }
+                }
+            };
+            timer.Start();
         }
 
         /// <summary>Runs the form's messages until the condition holds.</summary>

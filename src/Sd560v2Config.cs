@@ -224,10 +224,6 @@ namespace Sd560v2Config
             string output = ((string[])e.UserState)[0];
             if (output != "" && output != null)
             {
-                if (output.IndexOf("") != -1)
-                    output = output.Replace("", "");
-                else if (output.IndexOf("") != -1)
-                    output = output.Replace("", "");
                 if (output != null)
                     TestPutMsg(DJOutputEditBox, output);
             }

@@ -1,0 +1,53 @@
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Sd560v2Config.Tests
+{
+    public class DbgjtagTests
+    {
+        /// <summary>Checks the test given, runs dbgjtag and returns the whole output.</summary>
+        private static string Run(FormDriver driver, string test)
+        {
+            RichTextBox output = driver.Get<RichTextBox>("DJOutputEditBox");
+            driver.Get<CheckBox>(test).Checked = true;
+            driver.Click(5, "DJStartButton");
+            driver.WaitFor(() => output.Text.Contains("@END-1"));
+            return output.Text;
+        }
+
+        [Fact]
+        public void ResetShowsItsCommandAndTheAnswer()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                Assert.Matches("@BEGIN-1\n\nCMD:dbgjtag.exe -d \"sd560v2u\" -p \"0\" -r\n(.|\n)*The adapter sd560v2u at 0 has been reset.(.|\n)*@END-1", Run(driver, "DJReset"));
+            }
+        }
+
+        [Fact]
+        public void FrequencySweepShowsCleanedResultLines()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.Get<NumericUpDown>("DJLowFrequency").Value = 12;
+                driver.Get<NumericUpDown>("DJHighFrequency").Value = 14;
+                string output = Run(driver, "DJFrequencyTest");
+                Assert.Equal(3, Regex.Matches(output, "Frequency  1[234]  MHz:  passed\n").Count);
+                Assert.DoesNotMatch("[|\b\\\\/]", output);
+            }
+        }
+
+        [Fact]
+        public void TypedCommandRunsAsTyped()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.Get<TextBox>("DJCommandtextbox").Text = "dbgjtag.exe -d sd560v2e -p 0x7f000001 -r";
+                string output = Run(driver, "DJCommandCheckBox");
+                Assert.Contains("CMD:dbgjtag.exe -d sd560v2e -p 0x7f000001 -r -o\n", output);
+                Assert.Contains("The adapter sd560v2e at 0x7f000001 has been reset.", output);
+            }
+        }
+    }
+}

@@ -834,6 +834,17 @@ namespace Sd560v2Config
             this.wrkdtcconf.ProgressChanged += new ProgressChangedEventHandler(this.wrkdtcconf_ProgressChanged);
             this.wrkdtcconf.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.wrkdtcconf_RunWorkerCompleted);
             this.FormClosed += new FormClosedEventHandler(this.Sd560v2Config_FormClosed);
+            this.Find.Click += new System.EventHandler(this.Find_Click);
+            this.Cancel.Click += new System.EventHandler(this.Cancel_Click);
+            this.EthClearList.Click += new System.EventHandler(this.EthClearList_Click);
+            this.EthernetFind.Click += new System.EventHandler(this.EthernetFind_Click);
+            this.EthernetCancel.Click += new System.EventHandler(this.Cancel_Click);
+            this.EthernetClearList.Click += new System.EventHandler(this.EthernetClearList_Click);
+            this.EthBatchFileBrowse.Click += new System.EventHandler(this.EthBatchFileBrowse_Click);
+            this.EthARPFilePathBrowse.Click += new System.EventHandler(this.EthARPFilePathBrowse_Click);
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.wrkethtest.DoWork += new DoWorkEventHandler(this.wrkethtest_DoWork);
+            this.wrkethtest.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.wrkethtest_RunWorkerCompleted);
             this.dtcconf.Enter += new System.EventHandler(this.dtcconf_Enter);
             this.USBTestLB.CheckedChanged += new System.EventHandler(this.USBTestLB_CheckedChanged);
             this.USBStatusClrOutput.Click += new System.EventHandler(this.USBStatusClrOutput_Click);

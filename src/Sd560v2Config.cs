@@ -842,6 +842,208 @@ namespace Sd560v2Config
             return BitConverter.ToString(convertiptobyte(ip)).Replace("-", "").ToLower();
         }
 
+        private const string MacAddressPattern = "^([0-9a-fA-F]{2}-){5}[0-9a-fA-F]{2}$";
+        private bool EthFastFind;
+
+        /**************************************************************************
+        FUNCTION NAME : EthMacRangeValid
+        DESCRIPTION   : Reads the MAC address range of the EthernetAdvanced tab
+        INPUT PARAMETERS : NONE
+        RETURN VALUE     : true when both are hex MAC addresses and start <= end
+        **************************************************************************/
+        private bool EthMacRangeValid()
+        {
+            startmacaddress = String.Join("-", new string[] { startmac1.Text, startmac2.Text, startmac3.Text, startmac4.Text, startmac5.Text, startmac6.Text });
+            endmacaddress = String.Join("-", new string[] { endmac1.Text, endmac2.Text, endmac3.Text, endmac4.Text, endmac5.Text, endmac6.Text });
+            if (!Regex.IsMatch(startmacaddress, MacAddressPattern) || !Regex.IsMatch(endmacaddress, MacAddressPattern)
+                || Convert.ToUInt64(startmacaddress.Replace("-", ""), 16) > Convert.ToUInt64(endmacaddress.Replace("-", ""), 16))
+            {
+                MessageBox.Show("\t!!!       ERROR      !!!\nPlease enter a valid MAC address range\n", "Sd560v2Config");
+                return false;
+            }
+            return true;
+        }
+
+        /**************************************************************************
+        FUNCTION NAME : EthSearch
+        DESCRIPTION   : Finds the emulators on the network
+        INPUT PARAMETERS : fast
+        PROCESS
+            [1] writes the batch file: unless fast, a ping for each host address of
+                the subnet, then the arp -a line that writes the ARP cache table.
+            [2] runs it on wrkethtest; RunWorkerCompleted lists the emulators.
+        RETURN VALUE     : NONE
+        **************************************************************************/
+        private void EthSearch(bool fast)
+        {
+            if (wrkethtest.IsBusy)
+            {
+                return;
+            }
+            EthFastFind = fast;
+            BatchFileName = Path.Combine(FormCurrentDirectory, EthBatchFileName.Text);
+            ArpCacheTableName = Path.Combine(EthARPFilePath.Text, EthARPFileName.Text);
+            using (StreamWriter batch = new StreamWriter(BatchFileName))
+            {
+                if (!fast)
+                {
+                    uint mask = Convert.ToUInt32(convertiptohex(subnetaddress), 16);
+                    uint network = Convert.ToUInt32(convertiptohex(ipaddress), 16) & mask;
+                    for (uint host = network + 1; host < (network | ~mask); host++)
+                    {
+                        batch.WriteLine("ping -n 1 -w 100 " + (host >> 24) + "." + (host >> 16 & 255) + "." + (host >> 8 & 255) + "." + (host & 255));
+                    }
+                }
+                batch.WriteLine("arp -a > \"" + ArpCacheTableName + "\"");
+            }
+            ethcommand = "/c\"" + BatchFileName + "\"";
+            Find.Enabled = false;
+            EthernetFind.Enabled = false;
+            timer1.Start();
+            wrkethtest.RunWorkerAsync();
+        }
+
+        /**************************************************************************
+        FUNCTION NAME : EthListArpCache
+        DESCRIPTION   : Lists the emulators of the ARP cache table (arp -a layout)
+        INPUT PARAMETERS : list, status
+        PROCESS
+            [1] keeps the entries whose MAC lies in the range and, unless fast, whose
+                IP lies in the subnet.
+            [2] shows MAC, IP and IP in hex, and the count.
+        RETURN VALUE     : NONE
+        **************************************************************************/
+        private void EthListArpCache(ListView list, Label status)
+        {
+            uint mask = EthFastFind ? 0 : Convert.ToUInt32(convertiptohex(subnetaddress), 16);
+            uint network = EthFastFind ? 0 : Convert.ToUInt32(convertiptohex(ipaddress), 16) & mask;
+            ulong start = Convert.ToUInt64(startmacaddress.Replace("-", ""), 16);
+            ulong end = Convert.ToUInt64(endmacaddress.Replace("-", ""), 16);
+            list.Items.Clear();
+            foreach (string line in File.ReadAllLines(ArpCacheTableName))
+            {
+                string[] entry = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (entry.Length != 3 || !IsValidIP(entry[0]) || !Regex.IsMatch(entry[1], MacAddressPattern))
+                {
+                    continue;
+                }
+                ulong mac = Convert.ToUInt64(entry[1].Replace("-", ""), 16);
+                if ((Convert.ToUInt32(convertiptohex(entry[0]), 16) & mask) == network && mac >= start && mac <= end)
+                {
+                    list.Items.Add(new ListViewItem(new string[] { entry[1], entry[0], convertiptohex(entry[0]) }));
+                }
+            }
+            status.Text = list.Items.Count + " emulator(s) found";
+        }
+
+        private void Find_Click(object sender, EventArgs e)
+        {
+            ipaddress = ip1.Text + "." + ip2.Text + "." + ip3.Text + "." + ip4.Text;
+            subnetaddress = subnet1.Text + "." + subnet2.Text + "." + subnet3.Text + "." + subnet4.Text;
+            if (!IsValidIP(ipaddress) || !IsSubnetValid(subnetaddress))
+            {
+                MessageBox.Show("\t!!!       ERROR      !!!\nPlease enter a valid IP address and subnet mask\n", "Sd560v2Config");
+                return;
+            }
+            if (EthMacRangeValid())
+            {
+                EthSearch(false);
+            }
+        }
+
+        private void EthernetFind_Click(object sender, EventArgs e)
+        {
+            if (EthMacRangeValid())
+            {
+                EthSearch(true);
+            }
+        }
+
+        private void Cancel_Click(object sender, EventArgs e)
+        {
+            wrkethtest.CancelAsync();
+        }
+
+        private void EthClearList_Click(object sender, EventArgs e)
+        {
+            EthIPMACListBox.Items.Clear();
+            EthStatuslabel.Text = "";
+        }
+
+        private void EthernetClearList_Click(object sender, EventArgs e)
+        {
+            EthernetListView.Items.Clear();
+            EhernetStatuslabel.Text = "";
+        }
+
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            ProgressBar bar = EthFastFind ? EthernetProgressBar : progressBar1;
+            bar.Value = (bar.Value + 5) % (bar.Maximum + 1);
+        }
+
+        private void wrkethtest_DoWork(object sender, DoWorkEventArgs e)
+        {
+            NetCmdProc = new Process();
+            NetCmdProc.StartInfo.FileName = "cmd";
+            NetCmdProc.StartInfo.Arguments = ethcommand;
+            NetCmdProc.StartInfo.UseShellExecute = false;
+            NetCmdProc.StartInfo.CreateNoWindow = true;
+            Directory.SetCurrentDirectory(FormCurrentDirectory);
+            NetCmdProc.Start();
+            while (!NetCmdProc.WaitForExit(100))
+            {
+                if (wrkethtest.CancellationPending)
+                {
+                    NetCmdProc.Kill();
+                    e.Cancel = true;
+                    break;
+                }
+            }
+            NetCmdProc.Close();
+        }
+
+        private void wrkethtest_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            Label status = EthFastFind ? EhernetStatuslabel : EthStatuslabel;
+            timer1.Stop();
+            progressBar1.Value = 0;
+            EthernetProgressBar.Value = 0;
+            Find.Enabled = true;
+            EthernetFind.Enabled = true;
+            if (e.Error != null)
+            {
+                status.Text = e.Error.Message;
+            }
+            else if (e.Cancelled)
+            {
+                status.Text = "Search cancelled";
+            }
+            else
+            {
+                EthListArpCache(EthFastFind ? EthernetListView : EthIPMACListBox, status);
+            }
+        }
+
+        private void EthBatchFileBrowse_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Title = "Select the batch file";
+            dialog.Filter = "Batch files (*.bat)|*.bat|All files (*.*)|*.*";
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                EthBatchFileName.Text = dialog.FileName;
+            }
+        }
+
+        private void EthARPFilePathBrowse_Click(object sender, EventArgs e)
+        {
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+            {
+                EthARPFilePath.Text = folderBrowserDialog1.SelectedPath;
+            }
+        }
+
         private bool IsIpInRange(string netmask, string gateway, string ipadd)
         {
             byte[] lowerBytes = convertiptobyte(gateway);

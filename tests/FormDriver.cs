@@ -24,7 +24,7 @@ namespace Sd560v2Config.Tests
             {
                 Directory.Delete(Folder, true);
             }
-            Directory.CreateDirectory(Folder);
+            Directory.CreateDirectory(Path.Combine(Folder, ".renlarix"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Environment.SetEnvironmentVariable("TMPDIR", Folder);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -32,11 +32,24 @@ namespace Sd560v2Config.Tests
             Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         }
 
-        public FormDriver()
+        /// <summary>Starts the form with the settings of the last form closed, or with none.</summary>
+        public FormDriver(bool keepSettings = false)
         {
+            if (!keepSettings)
+            {
+                File.Delete(Path.Combine(Folder, ".renlarix", "Sd560v2Config.xml"));
+            }
             Form = new Sd560v2Config();
             Form.Show();
             Application.DoEvents();
+        }
+
+        /// <summary>Writes an executable shell script.</summary>
+        public static string WriteScript(string path, string text)
+        {
+            File.WriteAllText(path, "#!/bin/sh\n" + text + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + path).WaitForExit();
+            return path;
         }
 
         public T Get<T>(string field)

@@ -14,7 +14,7 @@ namespace Sd560v2Config.Tests
                 first.Get<TextBox>("EthARPFileName").Text = "kept.txt";
                 first.Get<NumericUpDown>("DJHighFrequency").Value = 40;
             }
-            using (FormDriver second = new FormDriver())
+            using (FormDriver second = new FormDriver(true))
             {
                 Assert.Equal("/usr/bin/editor", second.Get<TextBox>("ConfigFileEditor").Text);
                 Assert.Equal("kept.txt", second.Get<TextBox>("EthARPFileName").Text);

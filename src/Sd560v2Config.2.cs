@@ -59,13 +59,16 @@ namespace Sd560v2Config
             Data = Data | (int)((int)RecvBuf[index++] << 8);
         }
 
+        /// <summary>
+        /// Reads a little-endian value: bytes 04 03 02 01 give 0x01020304.
+        /// </summary>
         private void Get32(char[] RecvBuf, out int Data, ref int index)
         {
             Data = 0;
             Data = (int)RecvBuf[index++];
-            Data = Data | (int)RecvBuf[index++];
-            Data = Data | (int)RecvBuf[index++];
-            Data = Data | (int)RecvBuf[index++];
+            Data = Data | (int)((int)RecvBuf[index++] << 8);
+            Data = Data | (int)((int)RecvBuf[index++] << 16);
+            Data = Data | (int)((int)RecvBuf[index++] << 24);
         }
 
 
@@ -1076,6 +1079,27 @@ namespace Sd560v2Config
             {
                 ConfigFileEditor.Text = openFileDialog.FileName;
             }
+        }
+
+        private void documentationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            string readme = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "README.md");
+            Process.Start(ConfigFileEditor.Text, "\"" + readme + "\"");
+        }
+
+        private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show(Application.ProductName + " version " + Application.ProductVersion, "About Sd560v2Config");
+        }
+
+        private void selectAllToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ((RichTextBox)contextMenuStrip1.SourceControl).SelectAll();
+        }
+
+        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ((RichTextBox)contextMenuStrip1.SourceControl).Copy();
         }
 
         /// <summary>

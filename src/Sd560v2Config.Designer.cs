@@ -845,6 +845,10 @@ namespace Sd560v2Config
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             this.wrkethtest.DoWork += new DoWorkEventHandler(this.wrkethtest_DoWork);
             this.wrkethtest.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.wrkethtest_RunWorkerCompleted);
+            this.documentationToolStripMenuItem.Click += new System.EventHandler(this.documentationToolStripMenuItem_Click);
+            this.aboutToolStripMenuItem1.Click += new System.EventHandler(this.aboutToolStripMenuItem1_Click);
+            this.selectAllToolStripMenuItem.Click += new System.EventHandler(this.selectAllToolStripMenuItem_Click);
+            this.copyToolStripMenuItem.Click += new System.EventHandler(this.copyToolStripMenuItem_Click);
             this.dtcconf.Enter += new System.EventHandler(this.dtcconf_Enter);
             this.USBTestLB.CheckedChanged += new System.EventHandler(this.USBTestLB_CheckedChanged);
             this.USBStatusClrOutput.Click += new System.EventHandler(this.USBStatusClrOutput_Click);

@@ -1,0 +1,55 @@
+using System;
+using System.Reflection;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Sd560v2Config.Tests
+{
+    public class UsbTests
+    {
+        [Fact]
+        public void EditOptionsStartsTheEditorWithTheOptionsFile()
+        {
+            string record = Path.Combine(FormDriver.Folder, "editor.args");
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.Get<TextBox>("ConfigFileEditor").Text = FormDriver.WriteScript(Path.Combine(FormDriver.Folder, "editor"), "echo \"$@\" > " + record);
+                driver.Get<RadioButton>("EditOpts").Checked = true;
+                driver.Click(0, "Start");
+                driver.WaitFor(() => File.Exists(record) && File.ReadAllText(record) != "");
+                Assert.Equal(Directory.GetCurrentDirectory() + "\\sd560v2opts.cfg\n", File.ReadAllText(record));
+            }
+        }
+
+        [Fact]
+        public void Get32ReadsLittleEndian()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                object[] args = { new char[] { (char)4, (char)3, (char)2, (char)1 }, 0, 0 };
+                driver.Call("Get32", args);
+                Assert.Equal(0x01020304, args[1]);
+                Assert.Equal(4, args[2]);
+            }
+        }
+
+        [Fact]
+        public void SelectAllSelectsTheBoxTheMenuWasOpenedOn()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                RichTextBox usb = driver.Get<RichTextBox>("USBOutput");
+                RichTextBox status = driver.Get<RichTextBox>("USBStatOut");
+                usb.Text = "first box";
+                status.Text = "second box";
+                // The context menu message that a right click on the box sends.
+                Message click = Message.Create(status.Handle, 0x007B, status.Handle, IntPtr.Zero);
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(status, new object[] { click });
+                driver.Get<ToolStripMenuItem>("selectAllToolStripMenuItem").PerformClick();
+                Assert.Equal(status.TextLength, status.SelectionLength);
+                Assert.Equal(0, usb.SelectionLength);
+            }
+        }
+    }
+}

@@ -717,7 +717,7 @@ namespace Sd560v2Config
         private uint STAT_PASS = 0x00;
         private uint STAT_FAIL = 0x01;
         private uint STAT_SERVER_NOT_RUNNING = 0x02;
-        private string DtcIoPipeName = "";
+        private string DtcIoPipeName = @"\\.\pipe\XDS560V2U_PIPE0";
         private Microsoft.Win32.SafeHandles.SafeFileHandle ghPipe;
         private System.IO.FileStream ghDataPipe;
 

@@ -849,7 +849,7 @@ namespace Sd560v2Config
             this.aboutToolStripMenuItem1.Click += new System.EventHandler(this.aboutToolStripMenuItem1_Click);
             this.selectAllToolStripMenuItem.Click += new System.EventHandler(this.selectAllToolStripMenuItem_Click);
             this.copyToolStripMenuItem.Click += new System.EventHandler(this.copyToolStripMenuItem_Click);
-            this.dtcconf.Enter += new System.EventHandler(this.dtcconf_Enter);
+            this.Sd560v2USB.Selected += new TabControlEventHandler(this.Sd560v2USB_Selected);
             this.USBTestLB.CheckedChanged += new System.EventHandler(this.USBTestLB_CheckedChanged);
             this.USBStatusClrOutput.Click += new System.EventHandler(this.USBStatusClrOutput_Click);
             this.USBStatusStart.Click += new System.EventHandler(this.USBStatusStart_Click);

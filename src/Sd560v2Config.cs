@@ -374,6 +374,16 @@ namespace Sd560v2Config
         #endregion Variables
 
         #region UserDefinedFunctions
+        // Entering the tab is taken from its selection: Mono raises a TabPage's Enter at every
+        // focus change inside the page, which would clear the arguments as Start is clicked.
+        private void Sd560v2USB_Selected(object sender, TabControlEventArgs e)
+        {
+            if (e.TabPage == dtcconf)
+            {
+                dtcconf_Enter(sender, e);
+            }
+        }
+
         private void dtcconf_Enter(object sender, EventArgs e)
         {
             if (wrkdtcconf.CancellationPending)

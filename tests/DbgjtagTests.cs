@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
@@ -35,6 +36,23 @@ namespace Sd560v2Config.Tests
                 string output = Run(driver, "DJFrequencyTest");
                 Assert.Equal(3, Regex.Matches(output, "Frequency  1[234]  MHz:  passed\n").Count);
                 Assert.DoesNotMatch("[|\b\\\\/]", output);
+            }
+        }
+
+        [Fact]
+        public void PathLengthAndIntegrityReadTheBoardFile()
+        {
+            string board = Path.Combine(FormDriver.Folder, "board file.dat");
+            File.WriteAllText(board, "# scan path\ncpu 6\ndsp\n");
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.Get<CheckBox>("DJBoardFileCheckbox").Checked = true;
+                driver.Get<TextBox>("DJBoardFile").Text = board;
+                driver.Get<CheckBox>("DJPathLength").Checked = true;
+                string output = Run(driver, "DJIntegrity");
+                Assert.Contains("CMD:dbgjtag.exe -f \"" + board + "\" -d \"sd560v2u\" -p \"0\" -S pathlength\n", output);
+                Assert.Contains("Scan path: 2 devices, 14 bits in total.", output);
+                Assert.Contains("Scan path of 2 devices (14 bits) passed the integrity test.", output);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -29,10 +30,12 @@ namespace Sd560v2Config.Tests
             }
         }
 
-        [Fact]
-        public void ListingKeepsTheEntriesInsideSubnetAndMacRange()
+        /// <summary>
+        /// Clicks the find with an arp in the start folder, found before the stand-in on PATH, that
+        /// prints an ARP cache table in Windows' layout; the MAC range ends at 0f-ff-ff-ff-ff-ff.
+        /// </summary>
+        private static void FindInTable(int tab, string button, Action<FormDriver> check)
         {
-            // An arp of the start folder, found before the stand-in on PATH, prints this table.
             string folder = Path.Combine(FormDriver.Folder, "arptable");
             Directory.CreateDirectory(folder);
             FormDriver.WriteScript(Path.Combine(folder, "arp"), "cat <<EOF\n\nInterface: 127.0.0.1 --- 0x1\n"
@@ -48,17 +51,45 @@ namespace Sd560v2Config.Tests
                 using (FormDriver driver = new FormDriver())
                 {
                     driver.Get<TextBox>("endmac1").Text = "0f";
-                    Find(driver);
-                    ListView list = driver.Get<ListView>("EthIPMACListBox");
-                    Assert.Equal("2 emulator(s) found", driver.Get<Label>("EthStatuslabel").Text);
-                    Assert.Equal(new[] { "00-11-22-33-44-55", "127.0.0.2", "7f000002" }, Array.ConvertAll(new int[] { 0, 1, 2 }, i => list.Items[0].SubItems[i].Text));
-                    Assert.Equal("127.0.0.4", list.Items[1].SubItems[1].Text);
+                    driver.Click(tab, button);
+                    check(driver);
                 }
             }
             finally
             {
                 Directory.SetCurrentDirectory(start);
             }
+        }
+
+        private static string[] Column(ListView list, int column)
+        {
+            return list.Items.Cast<ListViewItem>().Select(item => item.SubItems[column].Text).ToArray();
+        }
+
+        [Fact]
+        public void ListingKeepsTheEntriesInsideSubnetAndMacRange()
+        {
+            FindInTable(3, "Find", driver =>
+            {
+                driver.WaitFor(() => driver.Get<Label>("EthStatuslabel").Text != "");
+                Assert.Equal("2 emulator(s) found", driver.Get<Label>("EthStatuslabel").Text);
+                ListView list = driver.Get<ListView>("EthIPMACListBox");
+                Assert.Equal(new[] { "00-11-22-33-44-55", "0A-11-22-33-44-57" }, Column(list, 0));
+                Assert.Equal(new[] { "127.0.0.2", "127.0.0.4" }, Column(list, 1));
+                Assert.Equal(new[] { "7f000002", "7f000004" }, Column(list, 2));
+            });
+        }
+
+        [Fact]
+        public void FastFindListsTheMacRangeOfTheArpCacheAlone()
+        {
+            FindInTable(2, "EthernetFind", driver =>
+            {
+                driver.WaitFor(() => driver.Get<Label>("EhernetStatuslabel").Text != "");
+                Assert.Equal("3 emulator(s) found", driver.Get<Label>("EhernetStatuslabel").Text);
+                Assert.Equal(new[] { "127.0.0.2", "127.0.1.2", "127.0.0.4" }, Column(driver.Get<ListView>("EthernetListView"), 1));
+                Assert.StartsWith("arp -a > ", File.ReadAllText("ethfind.bat"));
+            });
         }
 
         [Fact]

@@ -1094,7 +1094,9 @@ namespace Sd560v2Config
 
         private void selectAllToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ((RichTextBox)contextMenuStrip1.SourceControl).SelectAll();
+            // By range: Mono's SelectAll selects nothing when the text ends with a newline.
+            RichTextBox box = (RichTextBox)contextMenuStrip1.SourceControl;
+            box.Select(0, box.TextLength);
         }
 
         private void copyToolStripMenuItem_Click(object sender, EventArgs e)

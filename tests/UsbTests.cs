@@ -41,14 +41,17 @@ namespace Sd560v2Config.Tests
             {
                 RichTextBox usb = driver.Get<RichTextBox>("USBOutput");
                 RichTextBox status = driver.Get<RichTextBox>("USBStatOut");
-                usb.Text = "first box";
-                status.Text = "second box";
+                usb.AppendText("\n@BEGIN-1\n");
+                status.AppendText("\n@BEGIN-1\n");
+                status.AppendText("@END-1\n");
                 // The context menu message that a right click on the box sends.
                 Message click = Message.Create(status.Handle, 0x007B, status.Handle, IntPtr.Zero);
                 typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(status, new object[] { click });
                 driver.Get<ToolStripMenuItem>("selectAllToolStripMenuItem").PerformClick();
-                Assert.Equal(status.TextLength, status.SelectionLength);
+                Assert.Equal(status.Text, status.SelectedText);
                 Assert.Equal(0, usb.SelectionLength);
+                driver.Get<ToolStripMenuItem>("copyToolStripMenuItem").PerformClick();
+                Assert.Equal(status.Text, Clipboard.GetText());
             }
         }
     }

@@ -23,6 +23,19 @@ namespace Sd560v2Config.Tests
         }
 
         [Fact]
+        public void KillServerSaysNoServerRunsOnThePort()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.Get<RadioButton>("killServer").Checked = true;
+                driver.Get<ComboBox>("EmuPortnum").Text = "0";
+                driver.Click(0, "Start");
+                Assert.EndsWith("MSG: NO SERVER RUNNING ON PORT NUMBER  0\n@END-1\n", driver.Get<RichTextBox>("USBOutput").Text);
+                Assert.True(driver.Form.Visible);
+            }
+        }
+
+        [Fact]
         public void Get32ReadsLittleEndian()
         {
             using (FormDriver driver = new FormDriver())

@@ -3,6 +3,7 @@ using System.IO;
 using System.IO.Ports;
 using System.Collections;
 using System.Threading;
+using System.Threading.Tasks;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
@@ -102,7 +103,7 @@ namespace Sd560v2Config
                 dbgjtagCommands[4, 0] = "genericCommand";
                 dbgjtagCommands[4, 1] = DJCommandtextbox.Text + " -o";
             }
-            if (wrkdbgjtag.CancellationPending)
+            if (wrkdbgjtag.CancellationPending && wrkdbgjtag.IsBusy)
             {
                 return;
             }
@@ -145,7 +146,10 @@ namespace Sd560v2Config
                     command = dbgjtagCommand + dbgjtagCommands[index, 1];
 
                 if (wrkdbgjtag.CancellationPending)
+                {
                     e.Cancel = true;
+                    return;
+                }
 
                 wrkdbgjtag.ReportProgress(0, new string[] { "\nCMD:" + command + "\n" });
                 dbgjtagCmdProc = new Process();
@@ -157,6 +161,7 @@ namespace Sd560v2Config
                 dbgjtagCmdProc.StartInfo.RedirectStandardError = true;
                 Directory.SetCurrentDirectory(FormCurrentDirectory);
                 dbgjtagCmdProc.Start();
+                Task<string> errors = dbgjtagCmdProc.StandardError.ReadToEndAsync();
 
                 bool frequencyTest = dbgjtagCommands[index, 0] == "frequency";
                 string output;
@@ -187,8 +192,8 @@ namespace Sd560v2Config
                         else
                         {
                             char[] buffer = new char[300];
-                            dbgjtagCmdProc.StandardOutput.ReadBlock(buffer, 0, 300);
-                            output = CleanFrequencyOutput(new string(buffer));
+                            int count = dbgjtagCmdProc.StandardOutput.ReadBlock(buffer, 0, 300);
+                            output = CleanFrequencyOutput(new string(buffer, 0, count));
                             wrkdbgjtag.ReportProgress(progress, new string[] { output });
                         }
                     }
@@ -201,12 +206,14 @@ namespace Sd560v2Config
                     if (wrkdbgjtag.CancellationPending)
                     {
                         e.Cancel = true;
+                        dbgjtagCmdProc.Close();
+                        dbgjtagCmdProc = null;
                         return;
                     }
                 }
 
                 output = dbgjtagCmdProc.StandardOutput.ReadToEnd();
-                output += dbgjtagCmdProc.StandardError.ReadToEnd();
+                output += errors.Result;
                 if (frequencyTest)
                     output = CleanFrequencyOutput(output);
                 wrkdbgjtag.ReportProgress(0, new string[] { output });

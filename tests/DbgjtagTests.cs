@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -53,6 +54,32 @@ namespace Sd560v2Config.Tests
                 Assert.Contains("CMD:dbgjtag.exe -f \"" + board + "\" -d \"sd560v2u\" -p \"0\" -S pathlength\n", output);
                 Assert.Contains("Scan path: 2 devices, 14 bits in total.", output);
                 Assert.Contains("Scan path of 2 devices (14 bits) passed the integrity test.", output);
+            }
+        }
+
+        [Fact]
+        public void StopBeforeTheFirstCommandEndsStartsNoOtherCommand()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                RichTextBox output = driver.Get<RichTextBox>("DJOutputEditBox");
+                driver.Get<CheckBox>("DJReset").Checked = true;
+                driver.Get<CheckBox>("DJPathLength").Checked = true;
+                driver.Click(5, "DJStartButton");
+                // Stop's first step, the flag that the worker reads before each command.
+                driver.Get<BackgroundWorker>("wrkdbgjtag").CancelAsync();
+                driver.WaitFor(() => output.Text.Contains("@END-1"));
+                Assert.DoesNotContain("pathlength", output.Text);
+            }
+        }
+
+        [Fact]
+        public void StartRunsAfterStopWithNothingRunning()
+        {
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.Click(5, "DJStopButton");
+                Assert.Contains("The adapter sd560v2u at 0 has been reset.", Run(driver, "DJReset"));
             }
         }
 

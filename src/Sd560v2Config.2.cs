@@ -82,8 +82,9 @@ namespace Sd560v2Config
             if (numRead != 0)
             {
                 // The whole read buffer is converted, not just the numRead bytes. Bytes past
-                // numRead are left at zero, because the array is newly allocated.
-                PipeInBuf = ASCIIEncoding.ASCII.GetChars(PipeReadBuf);
+                // numRead are left at zero, because the array is newly allocated. Latin-1 turns
+                // each byte into the char of the same value.
+                PipeInBuf = Encoding.GetEncoding(28591).GetChars(PipeReadBuf);
             }
             // A return of 0 means nothing was read. Callers treat that as a pipe failure.
             return (numRead);
@@ -182,6 +183,8 @@ namespace Sd560v2Config
                     bool retcr = CreateProcess(null, @commandtype, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi);
                     if (retcr == true)
                     {
+                        CloseHandle(pi.hProcess);
+                        CloseHandle(pi.hThread);
                         // The new server is given up to 5 tries, each waiting up to 20 seconds,
                         // for its pipe to appear. A semaphore timeout ends the wait at once.
                         int retry = 5;
@@ -332,7 +335,7 @@ namespace Sd560v2Config
             Get32(PipeInBuf, out DataInMsg, ref index);
             if ((CmdInMsg != 14) || (DataInMsg != STAT_PASS))
             {
-                if (CmdInMsg == CMD_SD_FIND_USB_DEVICES)
+                if (CmdInMsg == CMD_SD_GET_USB_SRLNO)
                 {
                     if (DataInMsg != STAT_PASS)
                     {
@@ -376,11 +379,12 @@ namespace Sd560v2Config
 
         /// <summary>
         /// Only server processes whose WMI command line matches commandtype exactly are killed,
-        /// quoting included. A server started with a different path or quoting is left running.
+        /// quoting included. commandtype is the command line that InitPipe starts the server
+        /// with; a server started with a different path or quoting is left running.
         /// </summary>
         private void KillServerProcess()
         {
-            string commandtype = "\"" + FormCurrentDirectory + "\\sd560v2u_server\"" + " -n" + EmuPortnum.Text;
+            string commandtype = "\"" + ServerPCPath.Text + "\\\\sd560v2u_server.exe\"" + " -n" + EmuPortnum.Text;
             string ProcessNameExe = Path.GetFileNameWithoutExtension(ServerAppName);
             Process[] processes = Process.GetProcesses();
             
@@ -886,9 +890,13 @@ namespace Sd560v2Config
                 }
                 catch (Exception thisException)
                 {
-                    if (thisException.Message == "Input string was not in a correct format.")
+                    if (thisException is FormatException)
                     {
                         USBStatusLCValue.Text = "0";
+                    }
+                    else if (thisException is OverflowException)
+                    {
+                        USBStatusLCValue.Text = "1000";
                     }
                 }
             }

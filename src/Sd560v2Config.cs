@@ -793,6 +793,9 @@ namespace Sd560v2Config
             ref STARTUPINFO lpStartupInfo,
             out PROCESS_INFORMATION lpProcessInformation);
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(IntPtr hObject);
+
         [DllImport("sd560v2u_io.dll")]
         private static extern DTC_IO_STATUS DTC_IO_Open(
             string address,

@@ -1,13 +1,15 @@
 /*
  * Stand-in for the kernel32.dll calls the program imports (LoadLibrary,
- * GetProcAddress, FreeLibrary, WaitNamedPipe, CreateFile, CreateProcess),
+ * GetProcAddress, FreeLibrary, WaitNamedPipe, CreateFile, CreateProcess,
+ * CloseHandle),
  * built as an ELF shared object for Mono. The library calls go over
  * dlopen/dlsym/dlclose: a bare name (no '/') loads from the current folder,
  * as Windows does; a path is used as is. Failure gives NULL / 0.
  * There are no Windows named pipes here, so WaitNamedPipe and CreateFile
  * find none: errno ENOENT (2), which Mono hands on as the last error,
  * reads as ERROR_FILE_NOT_FOUND.
- * CreateProcess runs its command line in the background through sh.
+ * CreateProcess runs its command line in the background through sh and hands
+ * out no handles, so CloseHandle has none to close.
  */
 #include <dlfcn.h>
 #include <errno.h>
@@ -67,4 +69,10 @@ int CreateProcess(const char *application, const char *command_line, void *proce
         if (*c == '\\')
             *c = '/';
     return system(buf) == 0;
+}
+
+int CloseHandle(void *handle)
+{
+    errno = EBADF;
+    return 0;
 }

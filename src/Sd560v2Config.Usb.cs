@@ -147,7 +147,7 @@ namespace Sd560v2Config
             else if(FindConnected.Checked)
             {
                 //Check all pipes and find the first response
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < MAX_PC_PORTS; i++)
                 {
                     DtcIoPipeName.Remove(0);
                     DtcIoPipeName = String.Concat(@"\\", ServerPC, @"\pipe\XDS560V2U_PIPE", i);
@@ -170,7 +170,7 @@ namespace Sd560v2Config
                         return STAT_FAIL;
                     }
                     int PortNum = CustomMessageBox.ShowBox();
-                    if (PortNum > 16 || PortNum < 0)
+                    if (PortNum > MAX_PC_PORTS || PortNum < 0)
                     {
                         TestPutErrMsg(USBOutput, "ERR: SERVER NOT RUNNING .. \nERR: START THE SERVER FROM THE SERVER APPLICATION PATH AND RESTART\n");
                         return STAT_FAIL;
@@ -310,9 +310,8 @@ namespace Sd560v2Config
             int CmdInMsg = 0;
             int DataInMsg = 0;
 
-            // Command 14 asks for a serial number. The reply must echo 14 in its first byte, or it
-            // is rejected.
-            Put8(ref PipeBuf, 14, ref index);
+            // The reply must echo CMD_SD_GET_USB_SRLNO in its first byte, or it is rejected.
+            Put8(ref PipeBuf, CMD_SD_GET_USB_SRLNO, ref index);
             Put32(ref PipeBuf, DriverIndex, ref index); 
             Put32(ref PipeBuf, MAX_SRL_NO_LENGTH, ref index);
 
@@ -333,7 +332,7 @@ namespace Sd560v2Config
             index = 0;
             Get8(PipeInBuf, out CmdInMsg, ref index);
             Get32(PipeInBuf, out DataInMsg, ref index);
-            if ((CmdInMsg != 14) || (DataInMsg != STAT_PASS))
+            if ((CmdInMsg != CMD_SD_GET_USB_SRLNO) || (DataInMsg != STAT_PASS))
             {
                 if (CmdInMsg == CMD_SD_GET_USB_SRLNO)
                 {
@@ -461,7 +460,7 @@ namespace Sd560v2Config
                 Array.Clear(pBbuf, 0, pBbuf.Length);
                 count = 0;
 
-                status = SD_DTC_IO_Execute_Command(hUsb, 2, i, pAbuf, pBbuf, out count, -1, -1, ref xds560client);
+                status = SD_DTC_IO_Execute_Command(hUsb, SYSCMD_REBOUND, i, pAbuf, pBbuf, out count, -1, -1, ref xds560client);
                 if (status != DTC_IO_STATUS.DTC_IO_SOK)
                 {
                     return (status);
@@ -629,7 +628,7 @@ namespace Sd560v2Config
                 Array.Clear(OutBuf, 0, OutBuf.Length);
 
                 //The server query command is not supported on all servers. Need a way to differenciate between legacy and newer servers.
-                if (SD_DTC_IO_Execute_Command(hUsb, 2, 2, InBuf, OutBuf, out output_len, -1, -1, ref xds560info.StatusStructure) != DTC_IO_STATUS.DTC_IO_SOK)
+                if (SD_DTC_IO_Execute_Command(hUsb, SYSCMD_REBOUND, 2, InBuf, OutBuf, out output_len, -1, -1, ref xds560info.StatusStructure) != DTC_IO_STATUS.DTC_IO_SOK)
                 {
                     wrkusbstatus.CancelAsync();
                     wrkusbstatus.ReportProgress(progresspercent, new String[] { "ERR: FAILED TO READ Features from the server\n" });
@@ -640,14 +639,14 @@ namespace Sd560v2Config
                 if ((output_len == 2) && (OutBuf[0] == SD_SERVER_QUERY_KEY))
                 {
                     // The extended per-client statistics command is used only when every bit of
-                    // the mask is set. Otherwise the older command 14 is used.
-                    if ((OutBuf[1] & 79u) == 79u)
+                    // its number is set in the features. Otherwise the older command is used.
+                    if ((OutBuf[1] & SYSCMD_GET_STATS_EX) == SYSCMD_GET_STATS_EX)
                         XDS560V2_GET_CMD = SYSCMD_GET_STATS_EX; /* new per client status command */
                     else
-                        XDS560V2_GET_CMD = 14; /* set XDS560V2 status cmd=14, old status command */
+                        XDS560V2_GET_CMD = SYSCMD_GET_STATS; /* old status command */
 
-                    // Force-EEOS is allowed only when the server reports every bit of this mask.
-                    if ((OutBuf[1] & 80u) == 80u)
+                    // Force-EEOS is allowed only when the server reports every bit of its number.
+                    if ((OutBuf[1] & XDS560V2_TI_EEOS) == XDS560V2_TI_EEOS)
                         XDS560V2_TI_EEOS_Support = XDS560V2_TI_EEOS; /* TI EEOS command */ 
                 }
             }
@@ -673,7 +672,7 @@ namespace Sd560v2Config
                 uint mylocalId = (localId & 0xFu);
                 // Servers 0 and 1 are queried. Their index selects the name shown in
                 // ProgressChanged ("dtc_io" or "dtc_conf").
-                for (servernumber = 0; servernumber < 2; servernumber++)
+                for (servernumber = 0; servernumber < MAX_SERVERS; servernumber++)
                 {
                     for (clientnumber = 0; clientnumber < MAX_CLIENTS; clientnumber++)
                     {

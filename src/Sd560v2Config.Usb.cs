@@ -46,7 +46,6 @@ namespace Sd560v2Config
         // Recv data from buffer
         private void Get8(char[] RecvBuf, out int Data, ref int index)
         {
-            Data = 0;
             Data = RecvBuf[index++];
         }
         /// <summary>
@@ -54,9 +53,8 @@ namespace Sd560v2Config
         /// </summary>
         private void Get16(char[] RecvBuf, out int Data, ref int index)
         {
-            Data = 0;
-            Data = (int)RecvBuf[index++];
-            Data = Data | (int)((int)RecvBuf[index++] << 8);
+            Data = RecvBuf[index++];
+            Data = Data | (RecvBuf[index++] << 8);
         }
 
         /// <summary>
@@ -64,11 +62,10 @@ namespace Sd560v2Config
         /// </summary>
         private void Get32(char[] RecvBuf, out int Data, ref int index)
         {
-            Data = 0;
-            Data = (int)RecvBuf[index++];
-            Data = Data | (int)((int)RecvBuf[index++] << 8);
-            Data = Data | (int)((int)RecvBuf[index++] << 16);
-            Data = Data | (int)((int)RecvBuf[index++] << 24);
+            Data = RecvBuf[index++];
+            Data = Data | (RecvBuf[index++] << 8);
+            Data = Data | (RecvBuf[index++] << 16);
+            Data = Data | (RecvBuf[index++] << 24);
         }
 
 
@@ -134,7 +131,6 @@ namespace Sd560v2Config
                     return STAT_FAIL;
                 }
                 
-                DtcIoPipeName.Remove(0);
                 DtcIoPipeName = String.Concat(@"\\",ServerPC,@"\pipe\XDS560V2U_PIPE",EmuPortnum.Text);
                 //Check for exsisting connection
                 ret = WaitNamedPipe(DtcIoPipeName, 0);
@@ -149,7 +145,6 @@ namespace Sd560v2Config
                 //Check all pipes and find the first response
                 for (int i = 0; i < MAX_PC_PORTS; i++)
                 {
-                    DtcIoPipeName.Remove(0);
                     DtcIoPipeName = String.Concat(@"\\", ServerPC, @"\pipe\XDS560V2U_PIPE", i);
                     ret = WaitNamedPipe(DtcIoPipeName, 0);
                     if (ret == true)
@@ -180,7 +175,7 @@ namespace Sd560v2Config
                     string commandtype = "\"" + ServerPCPath.Text + "\\\\sd560v2u_server.exe\"" + " -n" + PortNum;
                     STARTUPINFO si = new STARTUPINFO();
                     PROCESS_INFORMATION pi = new PROCESS_INFORMATION();
-                    bool retcr = CreateProcess(null, @commandtype, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi);
+                    bool retcr = CreateProcess(null, commandtype, IntPtr.Zero, IntPtr.Zero, false, 0, IntPtr.Zero, null, ref si, out pi);
                     if (retcr == true)
                     {
                         CloseHandle(pi.hProcess);
@@ -190,7 +185,6 @@ namespace Sd560v2Config
                         int retry = 5;
                         do
                         {
-                            DtcIoPipeName.Remove(0);
                             DtcIoPipeName = String.Concat(@"\\", ServerPC, @"\pipe\XDS560V2U_PIPE", PortNum);
                             if (WaitNamedPipe(DtcIoPipeName, 20 * 1000) == true)
                             {
@@ -318,8 +312,7 @@ namespace Sd560v2Config
 
             // The request is 9 bytes: a 1-byte command, a 4-byte driver index and a 4-byte maximum
             // serial length.
-            int size = 9;
-            Writepipe(PipeBuf, size);
+            Writepipe(PipeBuf, 9);
 
             char[] PipeInBuf = null;
             
@@ -368,7 +361,7 @@ namespace Sd560v2Config
             Process[] processes = Process.GetProcesses();
             foreach (Process process in processes)
             {
-                if (process.ProcessName.ToString() == ProcessNameExe)
+                if (process.ProcessName == ProcessNameExe)
                 {
                     process.Kill();
                 }
@@ -389,7 +382,7 @@ namespace Sd560v2Config
             
             foreach (Process process in processes)
             {
-                if (process.ProcessName.ToString() == ProcessNameExe)
+                if (process.ProcessName == ProcessNameExe)
                 {
                     // Get the process command line wiith the Process ID
                     string pid = process.Id.ToString();
@@ -972,12 +965,11 @@ namespace Sd560v2Config
                                 string product = String.Empty;
                                 if (P_Idx != -1)
                                 {
-                                    char[] temp = {'(' , ')'};
                                     // Everything from the first '(' is taken, with the brackets
                                     // stripped from both ends. For example, "...(PRO)" gives
                                     // "PRO". A serial with no '(' leaves product empty, and it is
                                     // then listed as STM.
-                                    product = SrlNumber.Substring(P_Idx).Trim(temp);
+                                    product = SrlNumber.Substring(P_Idx).Trim('(', ')');
                                 }
 
                                 if (product == "TVLR")
@@ -998,10 +990,7 @@ namespace Sd560v2Config
                                 // server's serial must be at least 17 characters long, or
                                 // Substring throws.
                                 TestPutMsg(USBOutput, SrlNumber.Substring(0, 17) + "\t");
-                                string temp2 = SrlNumber.Substring(11, 6);
-                                int num = int.Parse(temp2, NumberStyles.AllowHexSpecifier);
-                                temp2 = num.ToString() + "00";
-                                TestPutMsg(USBOutput, temp2 + "\n");
+                                TestPutMsg(USBOutput, int.Parse(SrlNumber.Substring(11, 6), NumberStyles.AllowHexSpecifier) + "00\n");
                                 
                             }
                         }
@@ -1063,8 +1052,7 @@ namespace Sd560v2Config
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
-                string folderName = folderBrowserDialog1.SelectedPath;
-                ServerPCPath.Text = folderName;
+                ServerPCPath.Text = folderBrowserDialog1.SelectedPath;
             }
         }
 

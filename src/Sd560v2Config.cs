@@ -231,8 +231,7 @@ namespace Sd560v2Config
             string output = ((string[])e.UserState)[0];
             if (output != "" && output != null)
             {
-                if (output != null)
-                    TestPutMsg(DJOutputEditBox, output);
+                TestPutMsg(DJOutputEditBox, output);
             }
         }
 
@@ -734,7 +733,7 @@ namespace Sd560v2Config
         private uint STAT_PASS = 0x00;
         private uint STAT_FAIL = 0x01;
         private uint STAT_SERVER_NOT_RUNNING = 0x02;
-        private string DtcIoPipeName = @"\\.\pipe\XDS560V2U_PIPE0";
+        private string DtcIoPipeName;
         private Microsoft.Win32.SafeHandles.SafeFileHandle ghPipe;
         private System.IO.FileStream ghDataPipe;
 
@@ -1072,7 +1071,7 @@ namespace Sd560v2Config
             byte[] upperBytes = new byte[lowerBytes.Length];
             for (int i = 0; i < lowerBytes.Length; i++)
             {
-                upperBytes[i] = (byte)(lowerBytes[i] | (byte)(maskBytes[i] ^ 255));
+                upperBytes[i] = (byte)(lowerBytes[i] | (maskBytes[i] ^ 255));
             }
             upperBytes[lowerBytes.Length - 1]--;
 

@@ -131,15 +131,13 @@ namespace Sd560v2Config
         {
             if (File.Exists(formStateFileName))
             {
-                object o = null;
                 using (Stream ioStream =
                 new FileStream(formStateFileName,
                 FileMode.Open,
                 FileAccess.Read))
                 {
                     SoapFormatter soapFormatter = new SoapFormatter();
-                    o = soapFormatter.Deserialize(ioStream);
-                    formValues = (NameValueCollection)o;
+                    formValues = (NameValueCollection)soapFormatter.Deserialize(ioStream);
                 }
             }
             else

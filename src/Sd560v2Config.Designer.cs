@@ -155,7 +155,7 @@ namespace Sd560v2Config
             this.EthernetFind = new Button();
             this.groupBox3 = new GroupBox();
             this.EthernetClearList = new Button();
-            this.EhernetStatuslabel = new Label();
+            this.EthernetStatuslabel = new Label();
             this.EthernetProgressBar = new ProgressBar();
             this.EthernetListView = new ListView();
             this.columnHeader4 = new ColumnHeader();
@@ -376,7 +376,7 @@ namespace Sd560v2Config
             this.EthernetCancel.Name = "EthernetCancel";
             this.EthernetCancel.Text = "Cancel";
             this.groupBox3.Controls.AddRange(new Control[] {
-                this.EthernetListView, this.EthernetProgressBar, this.EhernetStatuslabel,
+                this.EthernetListView, this.EthernetProgressBar, this.EthernetStatuslabel,
                 this.EthernetClearList
             });
             this.groupBox3.Location = new Point(12, 45);
@@ -399,10 +399,10 @@ namespace Sd560v2Config
             this.EthernetProgressBar.Location = new Point(6, 432);
             this.EthernetProgressBar.Name = "EthernetProgressBar";
             this.EthernetProgressBar.Size = new Size(300, 23);
-            this.EhernetStatuslabel.Location = new Point(315, 436);
-            this.EhernetStatuslabel.Name = "EhernetStatuslabel";
-            this.EhernetStatuslabel.Size = new Size(300, 20);
-            this.EhernetStatuslabel.Text = "";
+            this.EthernetStatuslabel.Location = new Point(315, 436);
+            this.EthernetStatuslabel.Name = "EthernetStatuslabel";
+            this.EthernetStatuslabel.Size = new Size(300, 20);
+            this.EthernetStatuslabel.Text = "";
             this.EthernetClearList.Location = new Point(635, 432);
             this.EthernetClearList.Name = "EthernetClearList";
             this.EthernetClearList.Text = "Clear";

@@ -756,13 +756,13 @@ namespace Sd560v2Config
                 {
                     CSHARP_XDS560_CLIENT_STATS[] result = (CSHARP_XDS560_CLIENT_STATS[])(e.UserState);
                     XDS560_CLIENT_STATS xdsinfo = result[0].StatusStructure;
-                    String[] informarray = { "dtc_io", "dtc_conf" };
+                    String[] servernames = { "dtc_io", "dtc_conf" };
 
                     usbstsprogressbar.Value = e.ProgressPercentage;
 
                     if ((xdsinfo.StructSz != 0) && (xdsinfo.Version != 0))
                     {
-                        TestPutMsg(USBStatOut, "SERVER: "+informarray[result[0].Server]+"\tCLIENT: "+result[0].Client.ToString()+"\n");
+                        TestPutMsg(USBStatOut, "SERVER: "+servernames[result[0].Server]+"\tCLIENT: "+result[0].Client.ToString()+"\n");
                         TestPutMsg(USBStatOut, "m_h2t_pktcount    \t\t  :" + xdsinfo.m_h2t_pktcount + "\n");
                         TestPutMsg(USBStatOut, "m_h2t_totalbytes  \t\t  :" + xdsinfo.m_h2t_totalbytes + "\n");
                         TestPutMsg(USBStatOut, "m_h2t_largestpkt  \t\t  :" + xdsinfo.m_h2t_largestpkt + "\n");

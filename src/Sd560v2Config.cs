@@ -242,9 +242,9 @@ namespace Sd560v2Config
                 TestPutErrMsg(DJOutputEditBox, e.Error.Message + "\n");
             }
             freezedbgjtagboxes(true);
-            EnalbleTabPageByIndex(Sd560v2USB, EthTabIndex);
-            EnalbleTabPageByIndex(Sd560v2USB, DtcConfTabIndex);
-            EnalbleTabPageByIndex(Sd560v2USB, EthfastTabIndex);
+            EnableTabPageByIndex(Sd560v2USB, EthTabIndex);
+            EnableTabPageByIndex(Sd560v2USB, DtcConfTabIndex);
+            EnableTabPageByIndex(Sd560v2USB, EthfastTabIndex);
             DJOutputEditBox.AppendText("@END-" + DJTestCount + "\n");
         }
 
@@ -308,7 +308,7 @@ namespace Sd560v2Config
         }
 
         /**************************************************************************
-        FUNCTION NAME : AddAdapterAdresses
+        FUNCTION NAME : AddAdapterAddresses
         DESCRIPTION   : Fills the address list for the adapter chosen
         INPUT PARAMETERS : adapter, address
         PROCESS
@@ -316,7 +316,7 @@ namespace Sd560v2Config
             [2] sd560v2e lists the IP addresses saved so far
         RETURN VALUE     : NONE
         **************************************************************************/
-        private void AddAdapterAdresses(ComboBox adapter, ComboBox address)
+        private void AddAdapterAddresses(ComboBox adapter, ComboBox address)
         {
             address.Items.Clear();
             address.Text = "";
@@ -343,7 +343,7 @@ namespace Sd560v2Config
             {
                 DJDCSaveIPAddress();
             }
-            AddAdapterAdresses(DJAdapterComboBox, DJAddressCombobox);
+            AddAdapterAddresses(DJAdapterComboBox, DJAddressCombobox);
         }
         #endregion UserDefinedFunctions
 
@@ -491,7 +491,7 @@ namespace Sd560v2Config
             {
                 DJDCSaveIPAddress();
             }
-            AddAdapterAdresses(DCAdapterCombobox, DCAddressComboBox);
+            AddAdapterAddresses(DCAdapterCombobox, DCAddressComboBox);
         }
 
         private void DCClrOptButton_Click(object sender, EventArgs e)
@@ -659,15 +659,15 @@ namespace Sd560v2Config
     	PROCESS
     		[1] builds the "get" arguments for the requested values.
             [2] invokes the process by running dll.
-            [3] Error is set to true when the values were read.
+            [3] Read is set to true when the values were read.
         RETURN VALUE     : string[]
         **************************************************************************/
-        private string[] dcgetipmask(bool DoReadNetmask, bool DoReadGateway, out bool Error)
+        private string[] dcgetipmask(bool DoReadNetmask, bool DoReadGateway, out bool Read)
         {
             DCCallBackOutput DCCBOutput = new DCCallBackOutput(DCGetOutput);
             int Argcount = 0;
             string[] Output = new string[2];
-            Error = false;
+            Read = false;
             if (DoReadNetmask & DoReadGateway)
             {
                 Argcount = 6;
@@ -711,12 +711,12 @@ namespace Sd560v2Config
                             string[] getstring = DCFirmwareString.Split('\n');
                             Output[0] = getstring[0].Substring(getstring[0].IndexOf('=') + 1);
                             Output[1] = getstring[1].Substring(getstring[1].IndexOf('=') + 1);
-                            Error = true;
+                            Read = true;
                         }
                         if (Argcount == 5)
                         {
                             Output[0] = DCFirmwareString.Substring(DCFirmwareString.IndexOf('=') + 1).Replace("\n", "");
-                            Error = true;
+                            Read = true;
                         }
                     }
                 }
@@ -992,7 +992,7 @@ namespace Sd560v2Config
         private void EthernetClearList_Click(object sender, EventArgs e)
         {
             EthernetListView.Items.Clear();
-            EhernetStatuslabel.Text = "";
+            EthernetStatuslabel.Text = "";
         }
 
         private void timer1_Tick(object sender, EventArgs e)
@@ -1024,7 +1024,7 @@ namespace Sd560v2Config
 
         private void wrkethtest_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Label status = EthFastFind ? EhernetStatuslabel : EthStatuslabel;
+            Label status = EthFastFind ? EthernetStatuslabel : EthStatuslabel;
             timer1.Stop();
             progressBar1.Value = 0;
             EthernetProgressBar.Value = 0;
@@ -1130,7 +1130,7 @@ namespace Sd560v2Config
             Tabs.TabPages[Index].Enabled = false;
         }
 
-        private void EnalbleTabPageByIndex(TabControl Tabs, int Index)
+        private void EnableTabPageByIndex(TabControl Tabs, int Index)
         {
             Tabs.TabPages[Index].Enabled = true;
         }
@@ -1261,7 +1261,7 @@ namespace Sd560v2Config
         private Button EthernetFind;
         private GroupBox groupBox3;
         private Button EthernetClearList;
-        private Label EhernetStatuslabel;
+        private Label EthernetStatuslabel;
         private ProgressBar EthernetProgressBar;
         private ListView EthernetListView;
         private ColumnHeader columnHeader4;

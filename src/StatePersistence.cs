@@ -49,7 +49,7 @@ namespace Sd560v2Config
                         {
                             if (control is TextBox)
                             {
-                                string tempVal = control.Text;
+                                string defaultText = control.Text;
                                 TextBox t = control as TextBox;
                                 t.Text = formValues.Get(t.Name);
                                 if (t.Name == "ServerPCPath")
@@ -66,7 +66,7 @@ namespace Sd560v2Config
                                         }
                                         else
                                         {
-                                            t.Text = tempVal;
+                                            t.Text = defaultText;
                                         }
                                     }
                                 }

@@ -85,8 +85,8 @@ namespace Sd560v2Config.Tests
         {
             FindInTable(2, "EthernetFind", driver =>
             {
-                driver.WaitFor(() => driver.Get<Label>("EhernetStatuslabel").Text != "");
-                Assert.Equal("3 emulator(s) found", driver.Get<Label>("EhernetStatuslabel").Text);
+                driver.WaitFor(() => driver.Get<Label>("EthernetStatuslabel").Text != "");
+                Assert.Equal("3 emulator(s) found", driver.Get<Label>("EthernetStatuslabel").Text);
                 Assert.Equal(new[] { "127.0.0.2", "127.0.1.2", "127.0.0.4" }, Column(driver.Get<ListView>("EthernetListView"), 1));
                 Assert.StartsWith("arp -a > ", File.ReadAllText("ethfind.bat"));
             });
